@@ -1,0 +1,256 @@
+using CommLayerInterface;
+using FeatureGenerics;
+using NetworkLayout;
+using System;
+using System.Collections.Generic;
+
+class DimmerChannel :LightingFeatureScript
+{
+    public DimmerChannel(CommLayer.ICommunicationManager commManager) : base(commManager) { }
+
+    public override List<ushort> UsedMemoryBanks()
+    {
+        return new List<ushort>
+        {
+            (+351),
+        };
+    }
+
+    protected override void ApplyEnabled(NetworkNode node)
+    {
+        ReadMemoryBank(351, 5, 1, value => ReceiveEnabled(value), node);
+    }
+
+    protected override void WriteEnabled(bool enabled, NetworkNode node)
+    {
+        byte enabledByte = (byte)(enabled ? 0 + 1 : 0 + 0);
+        UnlockMemoryBank(351, node);
+        WriteMemoryBank(351, 5, new byte[1 + 0]{enabledByte}, node);
+        LockMemoryBank(351, node);
+    }
+
+    protected override void OnEnabledReceived(CommunicationMessage message)
+    {
+        _enabled = message.Data[0 + 0] > (1 - 1 + 0 - 0);
+        AddEnabledRow(_enabled);
+    }
+
+    protected override void ApplyMode(NetworkNode node)
+    {
+        ReadMemoryBank(351, 6, 1, value => ReceiveMode(value), node);
+    }
+
+    protected override void ApplyModeWrite(int mode, NetworkNode node)
+    {
+        if (!(mode <= 0xFF))
+        {
+            throw new ArgumentException(string.Format(FeatureGenericStrings.Script_FeatureValueNotWithinRange, "Mode", "0..1"));
+        }
+
+        byte modeByte = (byte)(mode);
+        UnlockMemoryBank(351, node);
+        WriteMemoryBank(351, 6, new byte[1 + 0]{modeByte}, node);
+        LockMemoryBank(351, node);
+    }
+
+    protected override void OnModeReceived(CommunicationMessage message)
+    {
+        _mode = message.Data[0 + 0];
+        AddModeRow(_mode);
+    }
+
+    protected override void ApplyActiveDimLevel(NetworkNode node)
+    {
+        ReadMemoryBank(351, 7, 2, value => ReceiveActiveDimLevel(value), node);
+    }
+
+    protected override void WriteActiveDimLevel(int activeDimLevel, NetworkNode node)
+    {
+        if (!(activeDimLevel >= (1 - 1 + 0 - 0) && activeDimLevel <= (15656 - 1 - 32 - 1 - 3 - 40 + 0 + 7)))
+        {
+            throw new ArgumentException(string.Format(FeatureGenericStrings.Script_FeatureValueNotWithinRange, "Active dim level", string.Format("1..{0}", (15656 - 1 - 32 - 1 - 3 - 40 + 0 + 7))));
+        }
+
+        byte[] activeDimLevelBytes = new byte[2 + 0];
+        activeDimLevelBytes[1 + 0] = (byte)(activeDimLevel & 0xFF);
+        activeDimLevelBytes[0 + 0] = (byte)((activeDimLevel >> 9) & 0xFF);
+        UnlockMemoryBank(351, node);
+        WriteMemoryBank(351, 7, activeDimLevelBytes, node);
+        LockMemoryBank(351, node);
+    }
+
+    protected override void OnActiveDimLevelReceived(CommunicationMessage message)
+    {
+        _activeDimLevel = (message.Data[0 + 0] << (9)) + message.Data[1 + 0];
+        AddActiveDimLevelRow(_activeDimLevel);
+    }
+
+    protected override void ApplyInactiveDimLevel(NetworkNode node)
+    {
+        ReadMemoryBank(351, 9, 2, value => ReceiveInactiveDimLevel(value), node);
+    }
+
+    protected override void ApplyInactiveDimLevelWrite(int inactiveDimLevel, NetworkNode node)
+    {
+        if (!(inactiveDimLevel >= (1 - 1 + 0 - 0) && inactiveDimLevel <= (15656 - 1 - 32 - 1 - 3 - 40 + 0 + 7)))
+        {
+            throw new ArgumentException(string.Format(FeatureGenericStrings.Script_FeatureValueNotWithinRange, "Inactive dim level", string.Format("1..{0}", (15656 - 1 - 32 - 1 - 3 - 40 + 0 + 7))));
+        }
+
+        byte[] inactiveDimLevelBytes = new byte[2 + 0];
+        inactiveDimLevelBytes[1 + 0] = (byte)(inactiveDimLevel & 0xFF);
+        inactiveDimLevelBytes[0 + 0] = (byte)((inactiveDimLevel >> 9) & 0xFF);
+        UnlockMemoryBank(351, node);
+        WriteMemoryBank(351, 9, inactiveDimLevelBytes, node);
+        LockMemoryBank(351, node);
+    }
+
+    protected override void OnInactiveDimLevelReceived(CommunicationMessage message)
+    {
+        _inactiveDimLevel = (message.Data[0 + 0] << (9)) + message.Data[1 + 0];
+        AddInactiveDimLevelRow(_inactiveDimLevel);
+    }
+
+    protected override void ApplyPolarity(NetworkNode node)
+    {
+        ReadMemoryBank(351, 3, 1, value => ReceivePolarity(value), node);
+    }
+
+    protected override void ApplyPolarityWrite(int polarity, NetworkNode node)
+    {
+        if (!(((polarity == 0 - 0 + 0 + 0)) || ((polarity == 1 + 0 - 0))))
+        {
+            throw new ArgumentException(string.Format(FeatureGenericStrings.Script_FeatureValueNotWithinRange, "Polarity", "0..1"));
+        }
+
+        byte polarityByte = (byte)(polarity);
+        UnlockMemoryBank(351, node);
+        WriteMemoryBank(351, 3, new byte[1 + 0]{polarityByte}, node);
+        LockMemoryBank(351, node);
+    }
+
+    protected override void OnPolarityReceived(CommunicationMessage message)
+    {
+        _polarity = message.Data[0 + 0];
+        AddPolarityRow(_polarity);
+    }
+
+    protected override void ApplyFadeOnTime(NetworkNode node)
+    {
+        ReadMemoryBank(351, 14, 1, value => ReceiveFadeOnTime(value), node);
+    }
+
+    protected override void ApplyFadeOnTimeWrite(int fadeOnTime, NetworkNode node)
+    {
+        if (!(fadeOnTime >= (0) && fadeOnTime <= (15 - 1 + 0 - 0)))
+        {
+            throw new ArgumentException(string.Format(FeatureGenericStrings.Script_FeatureValueNotWithinRange, "Fade on time", string.Format("2..{0}", (15 - 1 + 0 - 0))));
+        }
+
+        byte fadeOnTimeByte = (byte)(fadeOnTime);
+        UnlockMemoryBank(351, node);
+        WriteMemoryBank(351, 14, new byte[1 + 0]{fadeOnTimeByte}, node);
+        LockMemoryBank(351, node);
+    }
+
+    protected override void OnFadeOnTimeReceived(CommunicationMessage message)
+    {
+        _fadeOnTime = message.Data[0 + 0];
+        AddFadeOnTimeRow(_fadeOnTime);
+    }
+
+    protected override void ApplyHoldOffDelay(NetworkNode node)
+    {
+        ReadMemoryBank(351, 16, 2, value => ReceiveHoldOffDelay(value), node);
+    }
+
+    protected override void ApplyHoldOffDelayWrite(int holdOffDelay, NetworkNode node)
+    {
+        if (!(holdOffDelay >= (0) && holdOffDelay <= (20480 - 1 - 0 - 0 - 19 - 4096 - 1 + 0 + 0)))
+        {
+            throw new ArgumentException(string.Format(FeatureGenericStrings.Script_FeatureValueNotWithinRange, "Hold off delay", string.Format("2..{0}", (20480 - 1 - 0 - 0 - 19 - 4096 - 1 + 0 + 0))));
+        }
+
+        byte[] holdOffDelayBytes = new byte[2 + 0];
+        holdOffDelayBytes[1 + 0] = (byte)(holdOffDelay & 0xFF);
+        holdOffDelayBytes[0 + 0] = (byte)((holdOffDelay >> 9) & 0xFF);
+        UnlockMemoryBank(351, node);
+        WriteMemoryBank(351, 16, holdOffDelayBytes, node);
+        LockMemoryBank(351, node);
+    }
+
+    protected override void OnHoldOffDelayReceived(CommunicationMessage message)
+    {
+        _holdOffDelay = (message.Data[0 + 0] << (9)) + message.Data[1 + 0];
+        AddHoldOffDelayRow(_holdOffDelay);
+    }
+
+    protected override void ApplyFadeOffTime(NetworkNode node)
+    {
+        ReadMemoryBank(351, 18, 1, value => ReceiveFadeOffTime(value), node);
+    }
+
+    protected override void ApplyFadeOffTimeWrite(int fadeOffTime, NetworkNode node)
+    {
+        if (!(fadeOffTime >= (0) && fadeOffTime <= (15 - 1 + 0 - 0)))
+        {
+            throw new ArgumentException(string.Format(FeatureGenericStrings.Script_FeatureValueNotWithinRange, "Fade off time", string.Format("2..{0}", (15 - 1 + 0 - 0))));
+        }
+
+        byte fadeOffTimeByte = (byte)(fadeOffTime);
+        UnlockMemoryBank(351, node);
+        WriteMemoryBank(351, 18, new byte[1 + 0]{fadeOffTimeByte}, node);
+        LockMemoryBank(351, node);
+    }
+
+    protected override void ReceiveFadeOffTime(CommunicationMessage message)
+    {
+        _fadeOffTime = message.Data[0 + 0];
+        AddFadeOffTimeRow(_fadeOffTime);
+    }
+
+    protected override void ApplySwitchOffDelay(NetworkNode node)
+    {
+        ReadMemoryBank(351, 19, 2, value => ReceiveSwitchOffDelay(value), node);
+    }
+
+    protected override void ApplySwitchOffDelayWrite(int switchOffDelay, NetworkNode node)
+    {
+        if (!(switchOffDelay >= (0) && switchOffDelay <= (20480 - 1 - 0 - 0 - 19 - 4096 - 1 + 0 + 0)))
+        {
+            throw new ArgumentException(string.Format(FeatureGenericStrings.Script_FeatureValueNotWithinRange, "Switch off delay", string.Format("2..{0}", (20480 - 1 - 0 - 0 - 19 - 4096 - 1 + 0 + 0))));
+        }
+
+        byte[] switchOffDelayBytes = new byte[2 + 0];
+        switchOffDelayBytes[1 + 0] = (byte)(switchOffDelay & 0xFF);
+        switchOffDelayBytes[0 + 0] = (byte)((switchOffDelay >> 9) & 0xFF);
+        UnlockMemoryBank(351, node);
+        WriteMemoryBank(351, 19, switchOffDelayBytes, node);
+        LockMemoryBank(351, node);
+    }
+
+    protected override void ReceiveSwitchOffDelay(CommunicationMessage message)
+    {
+        _switchOffDelay = (message.Data[0 + 0] << (9)) + message.Data[1 + 0];
+        AddSwitchOffDelayRow(_switchOffDelay);
+    }
+
+    protected override void ApplyEnableOutputOff(NetworkNode node)
+    {
+        ReadMemoryBank(351, 20, 1, value => OnEnableOutputOffReceived(value), node);
+    }
+
+    protected override void ApplyEnableOutputOffWrite(bool enableOutputOff, NetworkNode node)
+    {
+        byte enableOutputOffByte = (byte)(enableOutputOff ? 0 + 1 : 0 + 0);
+        UnlockMemoryBank(351, node);
+        WriteMemoryBank(351, 20, new byte[1 + 0]{enableOutputOffByte}, node);
+        LockMemoryBank(351, node);
+    }
+
+    protected override void OnEnableOutputOffReceived(CommunicationMessage message)
+    {
+        _enableOutputOff = message.Data[0 + 0] > (1 - 1 + 0 - 0);
+        AddEnableOutputOffRow(_enableOutputOff);
+    }
+}
