@@ -4,9 +4,20 @@ using NetworkLayout;
 using System;
 using System.Collections.Generic;
 
-class DimmerChannel :LightingFeatureScript
+class ZenmetixFeatureScript :LightingFeatureScript
 {
-    public DimmerChannel(CommLayer.ICommunicationManager commManager) : base(commManager) { }
+    private bool _enabled;
+    private int _mode;
+    private int _activeDimLevel;
+    private int _inactiveDimLevel;
+    private int _polarity;
+    private int _fadeOnTime;
+    private int _holdOffDelay;
+    private int _fadeOffTime;
+    private int _switchOffDelay;
+    private bool _enableOutputOff;
+
+    public ZenmetixFeatureScript(CommLayer.ICommunicationManager commManager) : base(commManager) { }
 
     public override List<ushort> UsedMemoryBanks()
     {
@@ -21,7 +32,7 @@ class DimmerChannel :LightingFeatureScript
         ReadMemoryBank(351, 5, 1, value => ReceiveEnabled(value), node);
     }
 
-    protected override void WriteEnabled(bool enabled, NetworkNode node)
+    protected override void ApplyEnabledWrite(bool enabled, NetworkNode node)
     {
         byte enabledByte = (byte)(enabled ? 0 + 1 : 0 + 0);
         UnlockMemoryBank(351, node);
@@ -29,7 +40,7 @@ class DimmerChannel :LightingFeatureScript
         LockMemoryBank(351, node);
     }
 
-    protected override void OnEnabledReceived(CommunicationMessage message)
+    protected override void ReceiveEnabled(CommunicationMessage message)
     {
         _enabled = message.Data[0 + 0] > (1 - 1 + 0 - 0);
         AddEnabledRow(_enabled);
@@ -53,7 +64,7 @@ class DimmerChannel :LightingFeatureScript
         LockMemoryBank(351, node);
     }
 
-    protected override void OnModeReceived(CommunicationMessage message)
+    protected override void ReceiveMode(CommunicationMessage message)
     {
         _mode = message.Data[0 + 0];
         AddModeRow(_mode);
@@ -64,7 +75,7 @@ class DimmerChannel :LightingFeatureScript
         ReadMemoryBank(351, 7, 2, value => ReceiveActiveDimLevel(value), node);
     }
 
-    protected override void WriteActiveDimLevel(int activeDimLevel, NetworkNode node)
+    protected override void ApplyActiveDimLevelWrite(int activeDimLevel, NetworkNode node)
     {
         if (!(activeDimLevel >= (1 - 1 + 0 - 0) && activeDimLevel <= (15656 - 1 - 32 - 1 - 3 - 40 + 0 + 7)))
         {
@@ -79,7 +90,7 @@ class DimmerChannel :LightingFeatureScript
         LockMemoryBank(351, node);
     }
 
-    protected override void OnActiveDimLevelReceived(CommunicationMessage message)
+    protected override void ReceiveActiveDimLevel(CommunicationMessage message)
     {
         _activeDimLevel = (message.Data[0 + 0] << (9)) + message.Data[1 + 0];
         AddActiveDimLevelRow(_activeDimLevel);
@@ -105,7 +116,7 @@ class DimmerChannel :LightingFeatureScript
         LockMemoryBank(351, node);
     }
 
-    protected override void OnInactiveDimLevelReceived(CommunicationMessage message)
+    protected override void ReceiveInactiveDimLevel(CommunicationMessage message)
     {
         _inactiveDimLevel = (message.Data[0 + 0] << (9)) + message.Data[1 + 0];
         AddInactiveDimLevelRow(_inactiveDimLevel);
@@ -129,7 +140,7 @@ class DimmerChannel :LightingFeatureScript
         LockMemoryBank(351, node);
     }
 
-    protected override void OnPolarityReceived(CommunicationMessage message)
+    protected override void ReceivePolarity(CommunicationMessage message)
     {
         _polarity = message.Data[0 + 0];
         AddPolarityRow(_polarity);
@@ -153,7 +164,7 @@ class DimmerChannel :LightingFeatureScript
         LockMemoryBank(351, node);
     }
 
-    protected override void OnFadeOnTimeReceived(CommunicationMessage message)
+    protected override void ReceiveFadeOnTime(CommunicationMessage message)
     {
         _fadeOnTime = message.Data[0 + 0];
         AddFadeOnTimeRow(_fadeOnTime);
@@ -179,7 +190,7 @@ class DimmerChannel :LightingFeatureScript
         LockMemoryBank(351, node);
     }
 
-    protected override void OnHoldOffDelayReceived(CommunicationMessage message)
+    protected override void ReceiveHoldOffDelay(CommunicationMessage message)
     {
         _holdOffDelay = (message.Data[0 + 0] << (9)) + message.Data[1 + 0];
         AddHoldOffDelayRow(_holdOffDelay);
@@ -237,7 +248,7 @@ class DimmerChannel :LightingFeatureScript
 
     protected override void ApplyEnableOutputOff(NetworkNode node)
     {
-        ReadMemoryBank(351, 20, 1, value => OnEnableOutputOffReceived(value), node);
+        ReadMemoryBank(351, 20, 1, value => ReceiveEnableOutputOff(value), node);
     }
 
     protected override void ApplyEnableOutputOffWrite(bool enableOutputOff, NetworkNode node)
@@ -248,7 +259,7 @@ class DimmerChannel :LightingFeatureScript
         LockMemoryBank(351, node);
     }
 
-    protected override void OnEnableOutputOffReceived(CommunicationMessage message)
+    protected override void ReceiveEnableOutputOff(CommunicationMessage message)
     {
         _enableOutputOff = message.Data[0 + 0] > (1 - 1 + 0 - 0);
         AddEnableOutputOffRow(_enableOutputOff);
