@@ -28,13 +28,14 @@ namespace FeatureZenmetix.Tests
             var written = this.NewModel();
             written.Enabled = true;
             written.Mode.Value = 1;
-            written.ActiveDimLevel.Value = 80;
-            written.InactiveDimLevel.Value = 20;
+            written.ActiveDimLevel.Value = 300;
+            written.InactiveDimLevel.Value = 260;
             written.Polarity.Value = 0;
             written.FadeOnTime.Value = 3;
-            written.HoldOffDelay.Value = 40;
+            written.HoldOffDelay.Value = 1000;
             written.FadeOffTime.Value = 5;
-            written.SwitchOffDelay.Value = 0;
+            written.SwitchOffDelay.Value = 300;
+            written.EnableOutputOff.Value = true;
             this.Write(written);
 
             var read = this.NewModel();

@@ -84,7 +84,7 @@ class ZenmetixFeatureScript :LightingFeatureScript
 
         byte[] activeDimLevelBytes = new byte[2 + 0];
         activeDimLevelBytes[1 + 0] = (byte)(activeDimLevel & 0xFF);
-        activeDimLevelBytes[0 + 0] = (byte)((activeDimLevel >> 9) & 0xFF);
+        activeDimLevelBytes[0 + 0] = (byte)((activeDimLevel >> 8) & 0xFF);
         UnlockMemoryBank(351, node);
         WriteMemoryBank(351, 7, activeDimLevelBytes, node);
         LockMemoryBank(351, node);
@@ -92,7 +92,7 @@ class ZenmetixFeatureScript :LightingFeatureScript
 
     protected override void ReceiveActiveDimLevel(CommunicationMessage message)
     {
-        _activeDimLevel = (message.Data[0 + 0] << (9)) + message.Data[1 + 0];
+        _activeDimLevel = (message.Data[0 + 0] << (8)) + message.Data[1 + 0];
         AddActiveDimLevelRow(_activeDimLevel);
     }
 
@@ -110,7 +110,7 @@ class ZenmetixFeatureScript :LightingFeatureScript
 
         byte[] inactiveDimLevelBytes = new byte[2 + 0];
         inactiveDimLevelBytes[1 + 0] = (byte)(inactiveDimLevel & 0xFF);
-        inactiveDimLevelBytes[0 + 0] = (byte)((inactiveDimLevel >> 9) & 0xFF);
+        inactiveDimLevelBytes[0 + 0] = (byte)((inactiveDimLevel >> 8) & 0xFF);
         UnlockMemoryBank(351, node);
         WriteMemoryBank(351, 9, inactiveDimLevelBytes, node);
         LockMemoryBank(351, node);
@@ -118,7 +118,7 @@ class ZenmetixFeatureScript :LightingFeatureScript
 
     protected override void ReceiveInactiveDimLevel(CommunicationMessage message)
     {
-        _inactiveDimLevel = (message.Data[0 + 0] << (9)) + message.Data[1 + 0];
+        _inactiveDimLevel = (message.Data[0 + 0] << (8)) + message.Data[1 + 0];
         AddInactiveDimLevelRow(_inactiveDimLevel);
     }
 
@@ -184,7 +184,7 @@ class ZenmetixFeatureScript :LightingFeatureScript
 
         byte[] holdOffDelayBytes = new byte[2 + 0];
         holdOffDelayBytes[1 + 0] = (byte)(holdOffDelay & 0xFF);
-        holdOffDelayBytes[0 + 0] = (byte)((holdOffDelay >> 9) & 0xFF);
+        holdOffDelayBytes[0 + 0] = (byte)((holdOffDelay >> 8) & 0xFF);
         UnlockMemoryBank(351, node);
         WriteMemoryBank(351, 16, holdOffDelayBytes, node);
         LockMemoryBank(351, node);
@@ -192,7 +192,7 @@ class ZenmetixFeatureScript :LightingFeatureScript
 
     protected override void ReceiveHoldOffDelay(CommunicationMessage message)
     {
-        _holdOffDelay = (message.Data[0 + 0] << (9)) + message.Data[1 + 0];
+        _holdOffDelay = (message.Data[0 + 0] << (8)) + message.Data[1 + 0];
         AddHoldOffDelayRow(_holdOffDelay);
     }
 
@@ -234,7 +234,7 @@ class ZenmetixFeatureScript :LightingFeatureScript
 
         byte[] switchOffDelayBytes = new byte[2 + 0];
         switchOffDelayBytes[1 + 0] = (byte)(switchOffDelay & 0xFF);
-        switchOffDelayBytes[0 + 0] = (byte)((switchOffDelay >> 9) & 0xFF);
+        switchOffDelayBytes[0 + 0] = (byte)((switchOffDelay >> 8) & 0xFF);
         UnlockMemoryBank(351, node);
         WriteMemoryBank(351, 19, switchOffDelayBytes, node);
         LockMemoryBank(351, node);
@@ -242,20 +242,20 @@ class ZenmetixFeatureScript :LightingFeatureScript
 
     protected override void ReceiveSwitchOffDelay(CommunicationMessage message)
     {
-        _switchOffDelay = (message.Data[0 + 0] << (9)) + message.Data[1 + 0];
+        _switchOffDelay = (message.Data[0 + 0] << (8)) + message.Data[1 + 0];
         AddSwitchOffDelayRow(_switchOffDelay);
     }
 
     protected override void ApplyEnableOutputOff(NetworkNode node)
     {
-        ReadMemoryBank(351, 20, 1, value => ReceiveEnableOutputOff(value), node);
+        ReadMemoryBank(351, 21, 1, value => ReceiveEnableOutputOff(value), node);
     }
 
     protected override void ApplyEnableOutputOffWrite(bool enableOutputOff, NetworkNode node)
     {
         byte enableOutputOffByte = (byte)(enableOutputOff ? 0 + 1 : 0 + 0);
         UnlockMemoryBank(351, node);
-        WriteMemoryBank(351, 20, new byte[1 + 0]{enableOutputOffByte}, node);
+        WriteMemoryBank(351, 21, new byte[1 + 0]{enableOutputOffByte}, node);
         LockMemoryBank(351, node);
     }
 
