@@ -166,5 +166,7 @@ namespace FeatureGenerics.Interfaces
         void InitializeViewModel(DeviceLayerInterface.IDeviceProperties properties, ViewModel.FeatureViewModel viewModel, NetworkNode readNode = null);
 
         DataHandler.FeatureDataHandlerBase GetDataHandler(ViewModel.FeatureViewModel viewModel, IFeatures featureSet = null, Utility.PrivilegesData privilegesData = null);
+
+        IFeatureConversion GetConversion();
     }
 }

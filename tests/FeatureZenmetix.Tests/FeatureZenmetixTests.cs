@@ -1,5 +1,9 @@
 using System;
+using System.Collections.Generic;
+using System.Data;
+using System.Linq;
 using CommLayer;
+using FeatureGenerics.DataHandler;
 using FeatureGenerics.Interfaces;
 using NetworkLayout;
 using Xunit;
@@ -83,6 +87,35 @@ namespace FeatureZenmetix.Tests
             model.FadeOnTime.Value = 15;
 
             Assert.Throws<ArgumentException>(() => this.Write(model));
+        }
+
+        [Fact]
+        public void ConversionTurnsVersion1DimLevelsIntoWholePercent()
+        {
+            var data = new FeatureData { FeatureVersion = 1 };
+            foreach (var (item, fraction) in new[] { ("ActiveDimLevel", 0.8), ("InactiveDimLevel", 0.25) })
+            {
+                var table = new DataTable(item);
+                table.Columns.Add(item, typeof(double));
+                table.Rows.Add(fraction);
+                data.ItemData.Add(item, new FeatureItemData { ItemName = item, FeatureData = table });
+            }
+
+            var conversion = this._plugin.GetConversion();
+            Assert.True(conversion.ConversionPossible(data, 2));
+            conversion.ConvertData(data, 2, new List<string>());
+
+            Assert.Equal(2, data.FeatureVersion);
+            Assert.Equal(new object[] { 80 }, data.ItemData["ActiveDimLevel"].FeatureData.AsEnumerable().Select(row => row["ActiveDimLevel"]));
+            Assert.Equal(new object[] { 25 }, data.ItemData["InactiveDimLevel"].FeatureData.AsEnumerable().Select(row => row["InactiveDimLevel"]));
+        }
+
+        [Fact]
+        public void ConversionRefusesDowngradeAndUnknownVersion()
+        {
+            var conversion = this._plugin.GetConversion();
+            Assert.False(conversion.ConversionPossible(new FeatureData { FeatureVersion = 2 }, 1));
+            Assert.False(conversion.ConversionPossible(new FeatureData { FeatureVersion = 3 }, 2));
         }
     }
 }

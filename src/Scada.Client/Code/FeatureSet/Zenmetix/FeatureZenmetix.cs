@@ -58,5 +58,14 @@ namespace FeatureZenmetix
         }
 
         #endregion
+
+        #region GetConversion
+
+        public IFeatureConversion GetConversion()
+        {
+            return new DimLevelConversion();
+        }
+
+        #endregion
     }
 }
