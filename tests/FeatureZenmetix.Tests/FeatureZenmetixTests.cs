@@ -5,6 +5,7 @@ using System.Linq;
 using CommLayer;
 using FeatureGenerics.DataHandler;
 using FeatureGenerics.Interfaces;
+using FeatureGenerics.ViewModel;
 using NetworkLayout;
 using Xunit;
 
@@ -80,11 +81,14 @@ namespace FeatureZenmetix.Tests
             Assert.Empty(model.ValidateModelDelegate(model));
         }
 
-        [Fact]
-        public void ScriptRefusesValueOutOfItsRange()
+        [Theory]
+        [InlineData("FadeOnTime", 15)]
+        [InlineData("Mode", 2)]
+        [InlineData("Mode", -1)]
+        public void ScriptRefusesValueOutOfItsRange(string key, int value)
         {
             var model = this.NewModel();
-            model.FadeOnTime.Value = 15;
+            ((Parameter<int>)model.Parameters[key]).Value = value;
 
             Assert.Throws<ArgumentException>(() => this.Write(model));
         }

@@ -53,7 +53,7 @@ class ZenmetixFeatureScript :LightingFeatureScript
 
     protected override void ApplyModeWrite(int mode, NetworkNode node)
     {
-        if (!(mode <= 0xFF))
+        if (!(mode >= (0) && mode <= (1)))
         {
             throw new ArgumentException(string.Format(FeatureGenericStrings.Script_FeatureValueNotWithinRange, "Mode", "0..1"));
         }
