@@ -4,7 +4,7 @@ using NetworkLayout;
 using System;
 using System.Collections.Generic;
 
-class ZenmetixFeatureScript :LightingFeatureScript
+class ZenmetixFeatureScript : LightingFeatureScript
 {
     private bool _enabled;
     private int _mode;
@@ -23,7 +23,7 @@ class ZenmetixFeatureScript :LightingFeatureScript
     {
         return new List<ushort>
         {
-            (+351),
+            351,
         };
     }
 
@@ -34,15 +34,15 @@ class ZenmetixFeatureScript :LightingFeatureScript
 
     protected override void ApplyEnabledWrite(bool enabled, NetworkNode node)
     {
-        byte enabledByte = (byte)(enabled ? 0 + 1 : 0 + 0);
+        byte enabledByte = (byte)(enabled ? 1 : 0);
         UnlockMemoryBank(351, node);
-        WriteMemoryBank(351, 5, new byte[1 + 0]{enabledByte}, node);
+        WriteMemoryBank(351, 5, new byte[] { enabledByte }, node);
         LockMemoryBank(351, node);
     }
 
     protected override void ReceiveEnabled(CommunicationMessage message)
     {
-        _enabled = message.Data[0 + 0] > (1 - 1 + 0 - 0);
+        _enabled = message.Data[0] > 0;
         AddEnabledRow(_enabled);
     }
 
@@ -53,20 +53,20 @@ class ZenmetixFeatureScript :LightingFeatureScript
 
     protected override void ApplyModeWrite(int mode, NetworkNode node)
     {
-        if (!(mode >= (0) && mode <= (1)))
+        if (!(mode >= 0 && mode <= 1))
         {
             throw new ArgumentException(string.Format(FeatureGenericStrings.Script_FeatureValueNotWithinRange, "Mode", "0..1"));
         }
 
-        byte modeByte = (byte)(mode);
+        byte modeByte = (byte)mode;
         UnlockMemoryBank(351, node);
-        WriteMemoryBank(351, 6, new byte[1 + 0]{modeByte}, node);
+        WriteMemoryBank(351, 6, new byte[] { modeByte }, node);
         LockMemoryBank(351, node);
     }
 
     protected override void ReceiveMode(CommunicationMessage message)
     {
-        _mode = message.Data[0 + 0];
+        _mode = message.Data[0];
         AddModeRow(_mode);
     }
 
@@ -77,14 +77,14 @@ class ZenmetixFeatureScript :LightingFeatureScript
 
     protected override void ApplyActiveDimLevelWrite(int activeDimLevel, NetworkNode node)
     {
-        if (!(activeDimLevel >= (1 - 1 + 0 - 0) && activeDimLevel <= (15656 - 1 - 32 - 1 - 3 - 40 + 0 + 7)))
+        if (!(activeDimLevel >= 0 && activeDimLevel <= 15586))
         {
-            throw new ArgumentException(string.Format(FeatureGenericStrings.Script_FeatureValueNotWithinRange, "Active dim level", string.Format("1..{0}", (15656 - 1 - 32 - 1 - 3 - 40 + 0 + 7))));
+            throw new ArgumentException(string.Format(FeatureGenericStrings.Script_FeatureValueNotWithinRange, "Active dim level", "1..15586"));
         }
 
-        byte[] activeDimLevelBytes = new byte[2 + 0];
-        activeDimLevelBytes[1 + 0] = (byte)(activeDimLevel & 0xFF);
-        activeDimLevelBytes[0 + 0] = (byte)((activeDimLevel >> 8) & 0xFF);
+        byte[] activeDimLevelBytes = new byte[2];
+        activeDimLevelBytes[1] = (byte)(activeDimLevel & 0xFF);
+        activeDimLevelBytes[0] = (byte)((activeDimLevel >> 8) & 0xFF);
         UnlockMemoryBank(351, node);
         WriteMemoryBank(351, 7, activeDimLevelBytes, node);
         LockMemoryBank(351, node);
@@ -92,7 +92,7 @@ class ZenmetixFeatureScript :LightingFeatureScript
 
     protected override void ReceiveActiveDimLevel(CommunicationMessage message)
     {
-        _activeDimLevel = (message.Data[0 + 0] << (8)) + message.Data[1 + 0];
+        _activeDimLevel = (message.Data[0] << 8) + message.Data[1];
         AddActiveDimLevelRow(_activeDimLevel);
     }
 
@@ -103,14 +103,14 @@ class ZenmetixFeatureScript :LightingFeatureScript
 
     protected override void ApplyInactiveDimLevelWrite(int inactiveDimLevel, NetworkNode node)
     {
-        if (!(inactiveDimLevel >= (1 - 1 + 0 - 0) && inactiveDimLevel <= (15656 - 1 - 32 - 1 - 3 - 40 + 0 + 7)))
+        if (!(inactiveDimLevel >= 0 && inactiveDimLevel <= 15586))
         {
-            throw new ArgumentException(string.Format(FeatureGenericStrings.Script_FeatureValueNotWithinRange, "Inactive dim level", string.Format("1..{0}", (15656 - 1 - 32 - 1 - 3 - 40 + 0 + 7))));
+            throw new ArgumentException(string.Format(FeatureGenericStrings.Script_FeatureValueNotWithinRange, "Inactive dim level", "1..15586"));
         }
 
-        byte[] inactiveDimLevelBytes = new byte[2 + 0];
-        inactiveDimLevelBytes[1 + 0] = (byte)(inactiveDimLevel & 0xFF);
-        inactiveDimLevelBytes[0 + 0] = (byte)((inactiveDimLevel >> 8) & 0xFF);
+        byte[] inactiveDimLevelBytes = new byte[2];
+        inactiveDimLevelBytes[1] = (byte)(inactiveDimLevel & 0xFF);
+        inactiveDimLevelBytes[0] = (byte)((inactiveDimLevel >> 8) & 0xFF);
         UnlockMemoryBank(351, node);
         WriteMemoryBank(351, 9, inactiveDimLevelBytes, node);
         LockMemoryBank(351, node);
@@ -118,7 +118,7 @@ class ZenmetixFeatureScript :LightingFeatureScript
 
     protected override void ReceiveInactiveDimLevel(CommunicationMessage message)
     {
-        _inactiveDimLevel = (message.Data[0 + 0] << (8)) + message.Data[1 + 0];
+        _inactiveDimLevel = (message.Data[0] << 8) + message.Data[1];
         AddInactiveDimLevelRow(_inactiveDimLevel);
     }
 
@@ -129,20 +129,20 @@ class ZenmetixFeatureScript :LightingFeatureScript
 
     protected override void ApplyPolarityWrite(int polarity, NetworkNode node)
     {
-        if (!(((polarity == 0 - 0 + 0 + 0)) || ((polarity == 1 + 0 - 0))))
+        if (!(polarity == 0 || polarity == 1))
         {
             throw new ArgumentException(string.Format(FeatureGenericStrings.Script_FeatureValueNotWithinRange, "Polarity", "0..1"));
         }
 
-        byte polarityByte = (byte)(polarity);
+        byte polarityByte = (byte)polarity;
         UnlockMemoryBank(351, node);
-        WriteMemoryBank(351, 3, new byte[1 + 0]{polarityByte}, node);
+        WriteMemoryBank(351, 3, new byte[] { polarityByte }, node);
         LockMemoryBank(351, node);
     }
 
     protected override void ReceivePolarity(CommunicationMessage message)
     {
-        _polarity = message.Data[0 + 0];
+        _polarity = message.Data[0];
         AddPolarityRow(_polarity);
     }
 
@@ -153,20 +153,20 @@ class ZenmetixFeatureScript :LightingFeatureScript
 
     protected override void ApplyFadeOnTimeWrite(int fadeOnTime, NetworkNode node)
     {
-        if (!(fadeOnTime >= (0) && fadeOnTime <= (15 - 1 + 0 - 0)))
+        if (!(fadeOnTime >= 0 && fadeOnTime <= 14))
         {
-            throw new ArgumentException(string.Format(FeatureGenericStrings.Script_FeatureValueNotWithinRange, "Fade on time", string.Format("2..{0}", (15 - 1 + 0 - 0))));
+            throw new ArgumentException(string.Format(FeatureGenericStrings.Script_FeatureValueNotWithinRange, "Fade on time", "2..14"));
         }
 
-        byte fadeOnTimeByte = (byte)(fadeOnTime);
+        byte fadeOnTimeByte = (byte)fadeOnTime;
         UnlockMemoryBank(351, node);
-        WriteMemoryBank(351, 14, new byte[1 + 0]{fadeOnTimeByte}, node);
+        WriteMemoryBank(351, 14, new byte[] { fadeOnTimeByte }, node);
         LockMemoryBank(351, node);
     }
 
     protected override void ReceiveFadeOnTime(CommunicationMessage message)
     {
-        _fadeOnTime = message.Data[0 + 0];
+        _fadeOnTime = message.Data[0];
         AddFadeOnTimeRow(_fadeOnTime);
     }
 
@@ -177,14 +177,14 @@ class ZenmetixFeatureScript :LightingFeatureScript
 
     protected override void ApplyHoldOffDelayWrite(int holdOffDelay, NetworkNode node)
     {
-        if (!(holdOffDelay >= (0) && holdOffDelay <= (20480 - 1 - 0 - 0 - 19 - 4096 - 1 + 0 + 0)))
+        if (!(holdOffDelay >= 0 && holdOffDelay <= 16363))
         {
-            throw new ArgumentException(string.Format(FeatureGenericStrings.Script_FeatureValueNotWithinRange, "Hold off delay", string.Format("2..{0}", (20480 - 1 - 0 - 0 - 19 - 4096 - 1 + 0 + 0))));
+            throw new ArgumentException(string.Format(FeatureGenericStrings.Script_FeatureValueNotWithinRange, "Hold off delay", "2..16363"));
         }
 
-        byte[] holdOffDelayBytes = new byte[2 + 0];
-        holdOffDelayBytes[1 + 0] = (byte)(holdOffDelay & 0xFF);
-        holdOffDelayBytes[0 + 0] = (byte)((holdOffDelay >> 8) & 0xFF);
+        byte[] holdOffDelayBytes = new byte[2];
+        holdOffDelayBytes[1] = (byte)(holdOffDelay & 0xFF);
+        holdOffDelayBytes[0] = (byte)((holdOffDelay >> 8) & 0xFF);
         UnlockMemoryBank(351, node);
         WriteMemoryBank(351, 16, holdOffDelayBytes, node);
         LockMemoryBank(351, node);
@@ -192,7 +192,7 @@ class ZenmetixFeatureScript :LightingFeatureScript
 
     protected override void ReceiveHoldOffDelay(CommunicationMessage message)
     {
-        _holdOffDelay = (message.Data[0 + 0] << (8)) + message.Data[1 + 0];
+        _holdOffDelay = (message.Data[0] << 8) + message.Data[1];
         AddHoldOffDelayRow(_holdOffDelay);
     }
 
@@ -203,20 +203,20 @@ class ZenmetixFeatureScript :LightingFeatureScript
 
     protected override void ApplyFadeOffTimeWrite(int fadeOffTime, NetworkNode node)
     {
-        if (!(fadeOffTime >= (0) && fadeOffTime <= (15 - 1 + 0 - 0)))
+        if (!(fadeOffTime >= 0 && fadeOffTime <= 14))
         {
-            throw new ArgumentException(string.Format(FeatureGenericStrings.Script_FeatureValueNotWithinRange, "Fade off time", string.Format("2..{0}", (15 - 1 + 0 - 0))));
+            throw new ArgumentException(string.Format(FeatureGenericStrings.Script_FeatureValueNotWithinRange, "Fade off time", "2..14"));
         }
 
-        byte fadeOffTimeByte = (byte)(fadeOffTime);
+        byte fadeOffTimeByte = (byte)fadeOffTime;
         UnlockMemoryBank(351, node);
-        WriteMemoryBank(351, 18, new byte[1 + 0]{fadeOffTimeByte}, node);
+        WriteMemoryBank(351, 18, new byte[] { fadeOffTimeByte }, node);
         LockMemoryBank(351, node);
     }
 
     protected override void ReceiveFadeOffTime(CommunicationMessage message)
     {
-        _fadeOffTime = message.Data[0 + 0];
+        _fadeOffTime = message.Data[0];
         AddFadeOffTimeRow(_fadeOffTime);
     }
 
@@ -227,14 +227,14 @@ class ZenmetixFeatureScript :LightingFeatureScript
 
     protected override void ApplySwitchOffDelayWrite(int switchOffDelay, NetworkNode node)
     {
-        if (!(switchOffDelay >= (0) && switchOffDelay <= (20480 - 1 - 0 - 0 - 19 - 4096 - 1 + 0 + 0)))
+        if (!(switchOffDelay >= 0 && switchOffDelay <= 16363))
         {
-            throw new ArgumentException(string.Format(FeatureGenericStrings.Script_FeatureValueNotWithinRange, "Switch off delay", string.Format("2..{0}", (20480 - 1 - 0 - 0 - 19 - 4096 - 1 + 0 + 0))));
+            throw new ArgumentException(string.Format(FeatureGenericStrings.Script_FeatureValueNotWithinRange, "Switch off delay", "2..16363"));
         }
 
-        byte[] switchOffDelayBytes = new byte[2 + 0];
-        switchOffDelayBytes[1 + 0] = (byte)(switchOffDelay & 0xFF);
-        switchOffDelayBytes[0 + 0] = (byte)((switchOffDelay >> 8) & 0xFF);
+        byte[] switchOffDelayBytes = new byte[2];
+        switchOffDelayBytes[1] = (byte)(switchOffDelay & 0xFF);
+        switchOffDelayBytes[0] = (byte)((switchOffDelay >> 8) & 0xFF);
         UnlockMemoryBank(351, node);
         WriteMemoryBank(351, 19, switchOffDelayBytes, node);
         LockMemoryBank(351, node);
@@ -242,7 +242,7 @@ class ZenmetixFeatureScript :LightingFeatureScript
 
     protected override void ReceiveSwitchOffDelay(CommunicationMessage message)
     {
-        _switchOffDelay = (message.Data[0 + 0] << (8)) + message.Data[1 + 0];
+        _switchOffDelay = (message.Data[0] << 8) + message.Data[1];
         AddSwitchOffDelayRow(_switchOffDelay);
     }
 
@@ -253,15 +253,15 @@ class ZenmetixFeatureScript :LightingFeatureScript
 
     protected override void ApplyEnableOutputOffWrite(bool enableOutputOff, NetworkNode node)
     {
-        byte enableOutputOffByte = (byte)(enableOutputOff ? 0 + 1 : 0 + 0);
+        byte enableOutputOffByte = (byte)(enableOutputOff ? 1 : 0);
         UnlockMemoryBank(351, node);
-        WriteMemoryBank(351, 21, new byte[1 + 0]{enableOutputOffByte}, node);
+        WriteMemoryBank(351, 21, new byte[] { enableOutputOffByte }, node);
         LockMemoryBank(351, node);
     }
 
     protected override void ReceiveEnableOutputOff(CommunicationMessage message)
     {
-        _enableOutputOff = message.Data[0 + 0] > (1 - 1 + 0 - 0);
+        _enableOutputOff = message.Data[0] > 0;
         AddEnableOutputOffRow(_enableOutputOff);
     }
 }
