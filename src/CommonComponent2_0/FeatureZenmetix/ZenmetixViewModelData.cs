@@ -183,39 +183,39 @@ namespace FeatureZenmetix
             ActiveDimLevelMultiplyFactor = IntConstants.GetDouble(2);
             InactiveDimLevelMultiplyFactor = IntConstants.GetDouble(2);
 
-            ((Parameter<int>)Parameters[ParameterKeys.ModeKey]).Max = ZenmetixViewModelDefaults.Modes.Keys.Max();
-            ((Parameter<int>)Parameters[ParameterKeys.ModeKey]).Min = ZenmetixViewModelDefaults.Modes.Keys.Min();
-            ((Parameter<int>)Parameters[ParameterKeys.ModeKey]).Value = ZenmetixViewModelDefaults.Modes.Keys.First();
+            Mode.Max = ZenmetixViewModelDefaults.Modes.Keys.Max();
+            Mode.Min = ZenmetixViewModelDefaults.Modes.Keys.Min();
+            Mode.Value = ZenmetixViewModelDefaults.Modes.Keys.First();
 
-            ((Parameter<int>)Parameters[ParameterKeys.ActiveDimLevelKey]).Max = IntConstants.Get(13);
-            ((Parameter<int>)Parameters[ParameterKeys.ActiveDimLevelKey]).Min = IntConstants.Get(1);
-            ((Parameter<int>)Parameters[ParameterKeys.ActiveDimLevelKey]).Value = IntConstants.Get(13);
+            ActiveDimLevel.Max = IntConstants.Get(13);
+            ActiveDimLevel.Min = IntConstants.Get(1);
+            ActiveDimLevel.Value = IntConstants.Get(13);
 
-            ((Parameter<int>)Parameters[ParameterKeys.InactiveDimLevelKey]).Max = IntConstants.Get(13);
-            ((Parameter<int>)Parameters[ParameterKeys.InactiveDimLevelKey]).Min = IntConstants.Get(1);
-            ((Parameter<int>)Parameters[ParameterKeys.InactiveDimLevelKey]).Value = IntConstants.Get(21);
+            InactiveDimLevel.Max = IntConstants.Get(13);
+            InactiveDimLevel.Min = IntConstants.Get(1);
+            InactiveDimLevel.Value = IntConstants.Get(21);
 
-            ((Parameter<int>)Parameters[ParameterKeys.PolarityKey]).Max = IntConstants.Get(0);
-            ((Parameter<int>)Parameters[ParameterKeys.PolarityKey]).Min = IntConstants.Get(1);
-            ((Parameter<int>)Parameters[ParameterKeys.PolarityKey]).Value = IntConstants.Get(0);
+            Polarity.Max = IntConstants.Get(0);
+            Polarity.Min = IntConstants.Get(1);
+            Polarity.Value = IntConstants.Get(0);
 
-            ((Parameter<int>)Parameters[ParameterKeys.FadeOnTimeKey]).Max = IntConstants.Get(15);
-            ((Parameter<int>)Parameters[ParameterKeys.FadeOnTimeKey]).Min = IntConstants.Get(1);
-            ((Parameter<int>)Parameters[ParameterKeys.FadeOnTimeKey]).Value = IntConstants.Get(1);
+            FadeOnTime.Max = IntConstants.Get(15);
+            FadeOnTime.Min = IntConstants.Get(1);
+            FadeOnTime.Value = IntConstants.Get(1);
 
-            ((Parameter<int>)Parameters[ParameterKeys.HoldOffDelayKey]).Max = IntConstants.Get(17);
-            ((Parameter<int>)Parameters[ParameterKeys.HoldOffDelayKey]).Min = IntConstants.Get(1);
-            ((Parameter<int>)Parameters[ParameterKeys.HoldOffDelayKey]).Value = IntConstants.Get(1);
+            HoldOffDelay.Max = IntConstants.Get(17);
+            HoldOffDelay.Min = IntConstants.Get(1);
+            HoldOffDelay.Value = IntConstants.Get(1);
 
-            ((Parameter<int>)Parameters[ParameterKeys.FadeOffTimeKey]).Max = IntConstants.Get(15);
-            ((Parameter<int>)Parameters[ParameterKeys.FadeOffTimeKey]).Min = IntConstants.Get(1);
-            ((Parameter<int>)Parameters[ParameterKeys.FadeOffTimeKey]).Value = IntConstants.Get(1);
+            FadeOffTime.Max = IntConstants.Get(15);
+            FadeOffTime.Min = IntConstants.Get(1);
+            FadeOffTime.Value = IntConstants.Get(1);
 
-            ((Parameter<int>)Parameters[ParameterKeys.SwitchOffDelayKey]).Max = IntConstants.Get(17);
-            ((Parameter<int>)Parameters[ParameterKeys.SwitchOffDelayKey]).Min = IntConstants.Get(1);
-            ((Parameter<int>)Parameters[ParameterKeys.SwitchOffDelayKey]).Value = IntConstants.Get(1);
+            SwitchOffDelay.Max = IntConstants.Get(17);
+            SwitchOffDelay.Min = IntConstants.Get(1);
+            SwitchOffDelay.Value = IntConstants.Get(1);
 
-            ((Parameter<bool>)Parameters[ParameterKeys.EnableOutputOffKey]).Value = IntConstants.Get(1) != 0;
+            EnableOutputOff.Value = IntConstants.Get(1) != 0;
         }
 
 
